@@ -1,0 +1,6 @@
+namespace LegendLauncher.Core.Models;
+
+public enum AuthenticationFailurePhase {
+    Passport,
+    Launch
+}

@@ -1,0 +1,8 @@
+namespace LegendLauncher.Core.Models;
+
+public enum GameRenderQuality {
+    Low,
+    AutoLow,
+    AutoHigh,
+    High
+}

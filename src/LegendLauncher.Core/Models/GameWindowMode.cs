@@ -1,0 +1,7 @@
+namespace LegendLauncher.Core.Models;
+
+public enum GameWindowMode {
+    Opaque,
+
+    Direct
+}

@@ -1,0 +1,6 @@
+namespace LegendLauncher.Core.Models;
+
+public enum ServerCatalogSource {
+    Remote,
+    Cache
+}
