@@ -21,13 +21,3 @@ public sealed record ServerCatalog(
     public ServerCatalog AsCached()
         => this with { Source = ServerCatalogSource.Cache };
 }
-
-/// <summary>Where a <see cref="ServerCatalog"/> came from.</summary>
-public enum ServerCatalogSource
-{
-    /// <summary>Returned by the directory host for this launch.</summary>
-    Remote,
-
-    /// <summary>Restored from the disk cache.</summary>
-    Cache,
-}
