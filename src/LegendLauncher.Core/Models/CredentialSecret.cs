@@ -1,0 +1,3 @@
+namespace LegendLauncher.Core.Models;
+
+public sealed record CredentialSecret;
