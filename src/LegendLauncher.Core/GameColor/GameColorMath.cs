@@ -8,7 +8,7 @@ public static class GameColorMath {
     // little-endian Windows.
     //
     // The blend runs in a power-of-two working unit (256 = 1 << 8).
-    const int Lut = 256;
+    const int WorkingUnit = 256;
 
     public static void Desaturate(
         Span<uint> pixels,
@@ -17,7 +17,7 @@ public static class GameColorMath {
         if (normalized >= GameColorChannel.Original) {
             return;
         }
-        int s = normalized * Lut / GameColorChannel.Original;
+        int s = normalized * WorkingUnit / GameColorChannel.Original;
         for (int i = 0; i < pixels.Length; i++) {
             uint pixel = pixels[i];
             int b = (int)(pixel & 255);
