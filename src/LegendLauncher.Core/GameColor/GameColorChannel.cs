@@ -12,7 +12,7 @@ public static class GameColorChannel {
     const int Size = 8;
     const int Ready = 0x31435255; // URC1
 
-    public static int Clamp(int saturation) => Math.Clamp(saturation, 0, 100);
+    public static int Clamp(int saturation) => Math.Clamp(saturation, 0, Original);
 
     public sealed class Writer : IDisposable {
         readonly MemoryMappedFile? _map;

@@ -11,7 +11,7 @@ public static class GameZoom {
     public const int MinimumLogicalHeight = 600;
     const double SmallestUsefulScale = 1.05;
 
-    public static IReadOnlyList<int> Choices { get; } = [Automatic, 100, 125, 150, 175, 200, 250, Maximum];
+    public static IReadOnlyList<int> Choices { get; } = [Automatic, Original, 125, 150, 175, 200, 250, Maximum];
 
     public static int Normalize(int choice) =>
         choice == Automatic ? Automatic : Math.Clamp(choice, Original, Maximum);
@@ -25,7 +25,7 @@ public static class GameZoom {
             return 1;
         }
         int normalized = Normalize(choice);
-        double requested = normalized == Automatic ? monitorScale : normalized / 100.0;
+        double requested = normalized == Automatic ? monitorScale : normalized / (double)Original;
         if (!double.IsFinite(requested) || requested < SmallestUsefulScale) {
             return 1;
         }
